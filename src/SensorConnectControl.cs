@@ -1,0 +1,76 @@
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Windows.Forms;
+
+
+namespace TPMSupport
+{
+    // Defines a control showing sensor number and information.
+    public partial class SensorConnectControl : UserControl
+    {
+        /// <summary>
+        /// Any value other than 0 to 3 paints only the base control.
+        /// </summary>
+        private int displayState = 0; // 0=inactive, 1=unconnected, 2=badfirmware, 3=connected
+
+        public SensorConnectControl()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Repaints only when the state actually changes, so repeated sets of the same value cost
+        /// nothing.
+        /// </summary>
+        public int DisplayState
+        {
+            get { return displayState; }
+            set
+            {
+                int savedState = displayState;
+                displayState = value;
+                if (savedState != displayState)
+                    this.Invalidate();
+            }
+        }
+
+        /// <summary>
+        /// Tag must hold a string (the designer sets "0"), or the cast throws.
+        /// </summary>
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            Graphics g = e.Graphics;
+            g.SmoothingMode = SmoothingMode.HighQuality;
+            string sensor = (string)this.Tag;
+
+            base.OnPaint(e);
+
+            // The led sprite stacks 12-pixel rows: row 0 is connected, row 1 is bad firmware, row
+            // 2 is unconnected. The text starts at x 20 to clear the LED at 4 to 16.
+            if (displayState == 0)
+            {
+                //Draw inactive label
+                g.DrawString("Sensor " + sensor, SystemFonts.MessageBoxFont, SystemBrushes.ControlDark, 20, 4);
+            }
+            else if (displayState == 1)
+            {
+                //Draw unconnected sensor
+                g.DrawImage(TPMSupport.Properties.Resources.led, new Rectangle(4, 4, 12, 12), 0, (2 * 12), 12, 12, GraphicsUnit.Pixel);
+                g.DrawString("Sensor " + sensor, SystemFonts.MessageBoxFont, Brushes.Black, 20, 4);
+            }
+            else if (displayState == 2)
+            {
+                //Draw unconnected bad firmware
+                g.DrawImage(TPMSupport.Properties.Resources.led, new Rectangle(4, 4, 12, 12), 0, (1 * 12), 12, 12, GraphicsUnit.Pixel);
+                g.DrawString("Sensor " + sensor, SystemFonts.MessageBoxFont, Brushes.Black, 20, 4);
+            }
+            else if(displayState == 3)
+            {
+                //Draw connected
+                g.DrawImage(TPMSupport.Properties.Resources.led, new Rectangle(4, 4, 12, 12), 0, (0 * 12), 12, 12, GraphicsUnit.Pixel);
+                g.DrawString("Sensor " + sensor, SystemFonts.MessageBoxFont, Brushes.Black, 20, 4);
+            }  
+           
+        }
+    }
+}

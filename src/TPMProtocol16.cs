@@ -1,0 +1,12 @@
+using System.IO.Ports;
+using Microsoft.Win32;
+
+namespace TPMSupport
+{
+    public enum EDirection { RECV, SENT };
+    /// <summary>
+    /// COMPLETE is 0, so a default EStatus reads as complete.
+    /// </summary>
+    public enum EStatus { COMPLETE, IN_PROGRESS, BAD_COMMAND, BAD_DATA, DISABLED, CANNOT_PERFORM, NOT_IMPLEMENTED };
+
+}
