@@ -13,6 +13,14 @@ namespace TPMSupport
         /// </summary>
         private int displayState = 0; // 0=inactive, 1=unconnected, 2=badfirmware, 3=connected
 
+        public static class States
+        {
+            public const int Off = 0;
+            public const int NoSensor = 1;
+            public const int OutOfRange = 2;
+            public const int Connected = 3;
+        }
+
         public SensorConnectControl()
         {
             InitializeComponent();

@@ -43,6 +43,7 @@ namespace TPMSupport
 
                 app_data_path = app_data_path + System.IO.Path.DirectorySeparatorChar + "EW4App" + System.IO.Path.DirectorySeparatorChar + "EW4App" + System.IO.Path.DirectorySeparatorChar + "4.0.0.0" + System.IO.Path.DirectorySeparatorChar;
             }
+            System.IO.Directory.CreateDirectory(app_data_path);
 
             // The file name is shared with any other application that builds the same path.
             this.fileName = app_data_path  + "SmartSensorCache.xml";

@@ -31,6 +31,7 @@ namespace TPMSupport
 			this.tpm = tpm;
 			// tpm must be handed to MainControl before Start is called.
 			this.MainControl.tpm = tpm;
+			this.MainControl.RefreshTimer.Tick += new EventHandler(RefreshTimer_Tick);
 			this.MainControl.Start();
 
 			// Counting down while inserting at index 0 leaves "Pair sensor 1" through 16 in order,

@@ -314,7 +314,10 @@ namespace TPMSupport
 
                 // A cancelled dialog returns here.
                 if (pairingForm.DialogResult == System.Windows.Forms.DialogResult.Cancel)
+                {
+                    tpm.StartMonitorMode();
                     return;
+                }
 
                 // rip out the version so that we can pull out the leading zeros
                 String firmwareVersion;

@@ -399,7 +399,7 @@ namespace TPMSupport
             fw = 0;
             // Each Parse method checks the command code and OK status first, and returns false
             // with zeroed outputs when either does not match.
-            if (GetReportCommand() != 0x01 || GetReportStatus() != EStatus.STATUS_OK)
+            if (GetReportCommand() != 0x01 || GetReportStatus() != EStatus.COMPLETE)
                 return false;
 
             sensorNum = mData[3];
@@ -422,7 +422,7 @@ namespace TPMSupport
         public bool ParseGetFreqs(out byte freq1, out byte freq2, out byte freq3, out byte freq4)
         {
             freq4 = freq3 = freq2 = freq1 = 0;
-            if (GetReportCommand() != 0x03 || GetReportStatus() != EStatus.STATUS_OK)
+            if (GetReportCommand() != 0x03 || GetReportStatus() != EStatus.COMPLETE)
                 return false;
 
             freq1 = mData[3];
@@ -436,7 +436,7 @@ namespace TPMSupport
         {
             pin1 = 0;
             pin2 = 0;
-            if (GetReportCommand() != 0x05 || GetReportStatus() != EStatus.STATUS_OK)
+            if (GetReportCommand() != 0x05 || GetReportStatus() != EStatus.COMPLETE)
                 return false;
 
             pin1 = mData[3];
@@ -454,7 +454,7 @@ namespace TPMSupport
         {
             pin1 = 0;
             pin2 = 0;
-            if (GetReportCommand() != 0x07 || GetReportStatus() != EStatus.STATUS_OK)
+            if (GetReportCommand() != 0x07 || GetReportStatus() != EStatus.COMPLETE)
                 return false;
 
             pin1 = mData[3];
@@ -472,7 +472,7 @@ namespace TPMSupport
         public bool ParseGetSystemMode(out byte sysMode)
         {
             sysMode = 0;
-            if (GetReportCommand() != 0xE1 || GetReportStatus() != EStatus.STATUS_OK)
+            if (GetReportCommand() != 0xE1 || GetReportStatus() != EStatus.COMPLETE)
                 return false;
 
             sysMode = mData[3];
@@ -483,7 +483,7 @@ namespace TPMSupport
             ARMversion = "";
             DSPversion = "";
             MSPversion = "";
-            if (GetReportCommand() != 0xE2 || GetReportStatus() != EStatus.STATUS_OK)
+            if (GetReportCommand() != 0xE2 || GetReportStatus() != EStatus.COMPLETE)
                 return false;
             // Each version is two bytes in lowercase hex. For example, 01 and 0A give "01-0a".
             ARMversion = string.Format("{0:x2}-{1:x2}", mData[3], mData[4]);

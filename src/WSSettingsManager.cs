@@ -87,6 +87,7 @@ namespace TPMSupport
             path = path.Substring(0, path.LastIndexOf(System.IO.Path.DirectorySeparatorChar));
             path = path + System.IO.Path.DirectorySeparatorChar + "EW4App" + System.IO.Path.DirectorySeparatorChar + "EW4App" +
                 System.IO.Path.DirectorySeparatorChar + "4.0.0.0" + System.IO.Path.DirectorySeparatorChar;
+                Directory.CreateDirectory(path);
                 return path;
             }
         }
