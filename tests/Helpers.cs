@@ -16,10 +16,11 @@ static class Hub
     /// <summary>
     /// Points the user's application data (settings and calibration cache) at a fresh folder.
     /// </summary>
-    public static void UseTempAppData()
+    public static string UseTempAppData()
     {
         string dir = Path.Combine(Path.GetTempPath(), "tpm-tests-" + Guid.NewGuid().ToString("N"));
         Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", dir);
+        return dir;
     }
 
     public static HubDevice.StandInSensor Sensor(uint serial, byte signal = 92, double volts = 4.0, byte fwLow = 8, byte type = 2)
@@ -34,6 +35,8 @@ static class Hub
     {
         hub.Slots[slot] = s;
         BitConverter.GetBytes(s.Serial).CopyTo(hub.Flash[slot], 0);
+        ushort fw = (ushort)(Convert.ToUInt16(s.FirmwareHigh.ToString(), 16) << 8 | Convert.ToUInt16(s.FirmwareLow.ToString(), 16));
+        BitConverter.GetBytes(fw).CopyTo(hub.Flash[slot], 4);
         hub.Flash[slot][6] = s.Type;
     }
 
@@ -76,10 +79,12 @@ class Dialogs : IDisposable
 {
     readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
     readonly Queue<KeyValuePair<string, Action<Form>>> steps = new Queue<KeyValuePair<string, Action<Form>>>();
+    readonly DateTime start;
     public readonly List<string> Messages = new List<string>();
 
-    public Dialogs()
+    public Dialogs(int delay = 0)
     {
+        start = DateTime.Now.AddMilliseconds(delay);
         timer.Tick += Tick;
         timer.Start();
     }
@@ -115,12 +120,14 @@ class Dialogs : IDisposable
 
     void Tick(object sender, EventArgs e)
     {
-        if (steps.Count == 0)
+        if (steps.Count == 0 || DateTime.Now < start)
             return;
         foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
             if (f.Visible && f.GetType().Name == steps.Peek().Key)
             {
-                steps.Dequeue().Value(f);
+                // Acted on outside the tick, so a dialog the action opens leaves this timer running.
+                Action<Form> act = steps.Dequeue().Value;
+                f.BeginInvoke(new MethodInvoker(() => act(f)));
                 return;
             }
     }
