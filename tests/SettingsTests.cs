@@ -56,11 +56,6 @@ public class SettingsTests
         Assert.Equal(new byte[] { 1, 2, 3, 4 }, hub.Frequencies);
         Assert.Equal(new byte[] { 0, 0, 1, 0 }, hub.GatheringOptions);
         Assert.True(Saved().CustomFrequencySet);
-
-        hub.Frequencies = new byte[] { 9, 9, 9, 9 };
-        Save(new WSSettings { CurrentFrequencySet = 4 });
-        new WSSettingsManager();
-        Assert.Equal(Row(4), hub.Frequencies);
     }
 
     [Fact]

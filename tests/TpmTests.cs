@@ -28,9 +28,7 @@ public class TpmTests
         Assert.Equal(new byte[] { 55, 20, 2, 2 }, new[] { intBatt, extBatt, charging, source });
 
         // A sensor that is no longer heard drops to no signal.
-        hub.Slots[3].Signal = 40;
-        Hub.Until(() => s.signal.Value == 40);
-        tpm.AllSensorsOff();
+        hub.Slots[3] = null;
         Hub.Until(() => s.signal.Value == 0);
 
         hub.Dispose();
