@@ -75,8 +75,8 @@ namespace TPMSupport
                             throw new Exception();
 
                         // Read little-endian: a 4-byte serial, then four pairs of float gain and
-                        // Int16 offset, 28 bytes in all. A shorter code hits the end of the stream
-                        // and is reported as invalid.
+                        // Int16 offset, 28 bytes in all. A shorter code is reported as invalid
+                        // before any gain or offset is changed.
                         MemoryStream ms = new MemoryStream(data);
                         BinaryReader br = new BinaryReader(ms);
                         uint serial = br.ReadUInt32();
@@ -88,6 +88,8 @@ namespace TPMSupport
                             // try.
                             return;
                         }
+                        if (data.Length < 28)
+                            throw new Exception();
 
                         for (int i = 0; i < 4; i++)
                         {

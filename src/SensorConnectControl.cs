@@ -63,19 +63,22 @@ namespace TPMSupport
             else if (displayState == 1)
             {
                 //Draw unconnected sensor
-                g.DrawImage(TPMSupport.Properties.Resources.led, new Rectangle(4, 4, 12, 12), 0, (2 * 12), 12, 12, GraphicsUnit.Pixel);
+                using (Bitmap led = TPMSupport.Properties.Resources.led)
+                    g.DrawImage(led, new Rectangle(4, 4, 12, 12), 0, (2 * 12), 12, 12, GraphicsUnit.Pixel);
                 g.DrawString("Sensor " + sensor, SystemFonts.MessageBoxFont, Brushes.Black, 20, 4);
             }
             else if (displayState == 2)
             {
                 //Draw unconnected bad firmware
-                g.DrawImage(TPMSupport.Properties.Resources.led, new Rectangle(4, 4, 12, 12), 0, (1 * 12), 12, 12, GraphicsUnit.Pixel);
+                using (Bitmap led = TPMSupport.Properties.Resources.led)
+                    g.DrawImage(led, new Rectangle(4, 4, 12, 12), 0, (1 * 12), 12, 12, GraphicsUnit.Pixel);
                 g.DrawString("Sensor " + sensor, SystemFonts.MessageBoxFont, Brushes.Black, 20, 4);
             }
             else if(displayState == 3)
             {
                 //Draw connected
-                g.DrawImage(TPMSupport.Properties.Resources.led, new Rectangle(4, 4, 12, 12), 0, (0 * 12), 12, 12, GraphicsUnit.Pixel);
+                using (Bitmap led = TPMSupport.Properties.Resources.led)
+                    g.DrawImage(led, new Rectangle(4, 4, 12, 12), 0, (0 * 12), 12, 12, GraphicsUnit.Pixel);
                 g.DrawString("Sensor " + sensor, SystemFonts.MessageBoxFont, Brushes.Black, 20, 4);
             }  
            

@@ -123,7 +123,10 @@ namespace TPMSupport
 
 		private void Status_FormClosing(object sender, System.Windows.Forms.FormClosingEventArgs e)
 		{
-			// Hide window instead of exiting app.
+			// Hide window instead of exiting app when the user closes it; an application exit
+			// or a Windows logoff closes it.
+			if (e.CloseReason != CloseReason.UserClosing)
+				return;
 			e.Cancel = true;				// don't actually close form
 			this.Hide();
 		}

@@ -35,10 +35,12 @@ namespace TPMSupport
             using (Brush font = new SolidBrush(Utilities.Utilities.Darken(Color.FromArgb(27, 171, 30),0.6)))
             {
                 // Centring both ways places the percentage text in the middle of the 48x18 gauge.
-                StringFormat sf = new StringFormat();
-                sf.Alignment = StringAlignment.Center;
-                sf.LineAlignment = StringAlignment.Center;
-                g.DrawString(percent.ToString() + "%", sfont, font, new Rectangle(0, 0, 48, 18), sf);
+                using (StringFormat sf = new StringFormat())
+                {
+                    sf.Alignment = StringAlignment.Center;
+                    sf.LineAlignment = StringAlignment.Center;
+                    g.DrawString(percent.ToString() + "%", sfont, font, new Rectangle(0, 0, 48, 18), sf);
+                }
             }
 
         }

@@ -97,8 +97,14 @@ namespace TPMSupport
                     }
 
                     // Parsed outside the lock, so AddReport is not held up while the groups are
-                    // decoded.
-                    sensorFrame.ParseCompleteFrame();
+                    // decoded. An unknown group ends the parsing; the groups before it are kept.
+                    try
+                    {
+                        sensorFrame.ParseCompleteFrame();
+                    }
+                    catch (Exception)
+                    {
+                    }
 
                     // Adds a running count of frames parsed by this parser to the frame's own
                     // sequence value.
@@ -442,11 +448,9 @@ namespace TPMSupport
             pin1 = mData[3];
             pin1 <<= 8;
             pin1 += mData[4];
-            pin1 <<= 8;
             pin2 = mData[5];
             pin2 <<= 8;
             pin2 += mData[6];
-            pin2 <<= 8;
             return true;
         }
 
@@ -460,11 +464,9 @@ namespace TPMSupport
             pin1 = mData[3];
             pin1 <<= 8;
             pin1 += mData[4];
-            pin1 <<= 8;
             pin2 = mData[5];
             pin2 <<= 8;
-            pin2 = mData[6];
-            pin2 <<= 8;
+            pin2 += mData[6];
 
             return true;
         }

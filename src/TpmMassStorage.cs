@@ -127,9 +127,12 @@ using Base;
         /// <param name="protocolName">the name of the protocol</param>
         /// <returns></returns>
         public bool ContainsDataForProtocol(string protocolName) {
-            // Reading DataDirectory can show dialogs; if the user cancels it returns null and this
-            // line throws.
-            FileInfo[] files = DataDirectory.GetFiles();
+            // Reading DataDirectory can show dialogs; if the user cancels it returns null and no
+            // data is found.
+            DirectoryInfo dataDirectory = DataDirectory;
+            if (dataDirectory == null)
+                return false;
+            FileInfo[] files = dataDirectory.GetFiles();
             foreach (FileInfo file in files) {
                 FileStream fs = File.OpenRead(file.FullName);
                 // A file must start with 0xFF followed by a length byte; the protocol name comes

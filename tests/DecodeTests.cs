@@ -54,6 +54,14 @@ public class DecodeTests
         byte intBatt, extBatt, charging, source;
         ((HMDataHipModule)frame.Groups[4]).GetTPMData(out intBatt, out extBatt, out charging, out source);
         Assert.Equal(new byte[] { 77, 0, 3, 2 }, new[] { intBatt, extBatt, charging, source });
+
+        // A group with an unknown tag ends that frame's groups; the next frame is still parsed.
+        parser.AddReport(Reports(0x0103, new byte[] { 0x01, 0x02, 0, 12, 0x7F, 0x02, 0, 0, 0x02, 0x02, 0, 0 })[0]);
+        foreach (byte[] r in Reports(0x0104, payload.ToArray()))
+            parser.AddReport(r);
+        Assert.True(SpinWait.SpinUntil(() => { lock (parser.SensorFramesComplete) return parser.SensorFramesComplete.Count == 3; }, 2000));
+        Assert.Equal(new[] { "Start of frame" }, parser.SensorFramesComplete[1].Groups.Select(g => g.GetType()));
+        Assert.Equal(6, parser.SensorFramesComplete[2].Groups.Count);
     }
 
     [Fact]
@@ -78,6 +86,13 @@ public class DecodeTests
         byte f1, f2, f3, f4, mode;
         Assert.True(new HMReportCommandResponse(new byte[] { 0x01, 0x03, 0x00, 6, 30, 54, 78 }).ParseGetFreqs(out f1, out f2, out f3, out f4));
         Assert.Equal(new byte[] { 6, 30, 54, 78 }, new[] { f1, f2, f3, f4 });
+
+        // The DIO control and gathering options answers hold two big-endian 16-bit values.
+        ushort pin1, pin2;
+        Assert.True(new HMReportCommandResponse(new byte[] { 0x01, 0x05, 0x00, 0x12, 0x34, 0x56, 0x78 }).ParseGetDIOControl(out pin1, out pin2));
+        Assert.Equal(new ushort[] { 0x1234, 0x5678 }, new[] { pin1, pin2 });
+        Assert.True(new HMReportCommandResponse(new byte[] { 0x01, 0x07, 0x00, 0x12, 0x34, 0x56, 0x78 }).ParseGetDataGatheringOptions(out pin1, out pin2));
+        Assert.Equal(new ushort[] { 0x1234, 0x5678 }, new[] { pin1, pin2 });
 
         // A wrong command or a status other than COMPLETE gives false and zeroed outputs.
         Assert.False(new HMReportCommandResponse(new byte[] { 0x01, 0x03, 0x00, 1, 2, 3, 4, 5, 6, 7 }).ParsePairSensor(out slot, out serial, out fw, out type));

@@ -34,10 +34,14 @@ public class MassStorageTests
     {
         Form form = new Form();
         form.Show();
-        Dialogs dialogs = new Dialogs().Message("No");
+        Dialogs dialogs = new Dialogs().Message("No").Message("No");
         using (dialogs)
+        {
             Assert.Null(new TpmMassStorage().DataDirectory);
-        Assert.StartsWith("There was a problem locating the data directory", dialogs.Messages.Single());
+            Assert.False(new TpmMassStorage().ContainsDataForProtocol("Walk"));
+        }
+        Assert.Equal(2, dialogs.Messages.Count);
+        Assert.All(dialogs.Messages, m => Assert.StartsWith("There was a problem locating the data directory", m));
         form.Dispose();
     }
 }

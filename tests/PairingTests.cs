@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using Stubs;
 using TPMSupport;
 using Xunit;
@@ -22,22 +23,23 @@ public class PairingTests
     /// A factory code: serial and four (gain, offset) pairs, in two halves that each end in the XOR
     /// of their bytes.
     /// </summary>
-    static string FactoryCode(uint serial, float gain, byte check = 0)
+    static string FactoryCode(uint serial, float gain, byte check = 0, int pairs = 4)
     {
         MemoryStream ms = new MemoryStream();
         BinaryWriter bw = new BinaryWriter(ms);
         bw.Write(serial);
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < pairs; i++)
         {
             bw.Write(gain + i);
             bw.Write((short)(i - 2));
         }
         byte[] data = ms.ToArray();
-        byte[] code = new byte[30];
-        Array.Copy(data, 0, code, 0, 14);
-        Array.Copy(data, 14, code, 15, 14);
-        code[14] = data.Take(14).Aggregate((a, b) => (byte)(a ^ b));
-        code[29] = (byte)(data.Skip(14).Aggregate((a, b) => (byte)(a ^ b)) ^ check);
+        int half = data.Length / 2;
+        byte[] code = new byte[data.Length + 2];
+        Array.Copy(data, 0, code, 0, half);
+        Array.Copy(data, half, code, half + 1, half);
+        code[half] = data.Take(half).Aggregate((a, b) => (byte)(a ^ b));
+        code[code.Length - 1] = (byte)(data.Skip(half).Aggregate((a, b) => (byte)(a ^ b)) ^ check);
         return BitConverter.ToString(code).Replace("-", " ");
     }
 
@@ -67,8 +69,10 @@ public class PairingTests
         Assert.Equal(0u, tpm.sensorInfo[0].Serial);
         Assert.True(tpm.InMonitorMode());
 
-        using (new Dialogs().Click("PairOutOfDate", "Default"))
+        string link = null;
+        using (new Dialogs().Then("PairOutOfDate", f => link = Hub.Find<LinkLabel>(f, "linkLabel1").Text).Click("PairOutOfDate", "Default"))
             sc.PairSensor(1);
+        Assert.Equal("http://data.vendor.example", link);
         Assert.Equal(0u, tpm.sensorInfo[0].Serial);
         Assert.Equal(0u, Hub.FlashSerial(hub, 0));
         Assert.Equal(1305u, tpm.GetSensorId(0));
@@ -103,6 +107,14 @@ public class PairingTests
         tpm.GetStatus(0, out s);
         Assert.Equal(3.5f, s.gain[1]);
         Assert.Equal(-1, s.offset[1]);
+
+        // A code too short for four pairs changes nothing; the user keeps the found calibration.
+        dialogs = new Dialogs().FactoryCode(FactoryCode(1201, 7.5f, pairs: 2)).Message().Click("PairComplete", "Default");
+        using (dialogs)
+            sc.PairSensor(1);
+        Assert.Equal("You have entered and invalid code.", dialogs.Messages.Single());
+        Assert.Equal(new[] { 2.5f, 3.5f, 4.5f, 5.5f }, new SmartCache().Find(1201).Gain);
+        Assert.Equal(2.5f, BitConverter.ToSingle(hub.Flash[0], 7));
     }
 
     [Fact]

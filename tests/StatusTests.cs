@@ -48,7 +48,14 @@ public class StatusTests
         tpm.StopMonitorMode();
         Hub.Until(() => running.Text == "Running", 3000);
         Assert.False(Hub.Find<Button>(status, "SensorsOff").Enabled);
-        status.Dispose();
+
+        // Closing by the user hides the window; an application exit closes it and stops the timer.
+        status.Close();
+        Assert.False(status.Visible);
+        Application.Exit();
+        Application.DoEvents();
+        Assert.True(status.IsDisposed);
+        Assert.False(status.MainControl.RefreshTimer.Enabled);
     }
 
     [Fact]
