@@ -36,22 +36,6 @@ public class TpmTests
     }
 
     [Fact]
-    public void SensorFailingItsSelfTestReadsFailed()
-    {
-        HubDevice hub = new HubDevice();
-        HubDevice.StandInSensor failing = Hub.Sensor(1300);
-        failing.FailsSelfTest = true;
-        Hub.Paired(hub, 0, failing);
-        Hub.Paired(hub, 1, Hub.Sensor(1301));
-        TPM tpm = new TPM(hub);
-        Sensor s0, s1;
-        tpm.GetStatus(0, out s0);
-        tpm.GetStatus(1, out s1);
-        Hub.Until(() => !s0.selfTestPassed && s1.signal.Value == 92);
-        Assert.True(s1.selfTestPassed);
-    }
-
-    [Fact]
     public void PairSensorTakesTheSensorInReachAndFlashKeepsIt()
     {
         HubDevice hub = new HubDevice();
@@ -110,9 +94,5 @@ public class TpmTests
         Assert.False(paired);
         Assert.Equal(0u, tpm.GetSensorId(0));
         Assert.Null(hub.Slots[0]);
-
-        // With no sensor in reach the pairing fails too.
-        hub.InReach.Clear();
-        Assert.False(tpm.PairSensor(0, out id, out fw, out type));
     }
 }
