@@ -86,6 +86,7 @@ namespace TPMSupport
                                 MessageBoxButtons.OK, MessageBoxIcon.Error);
                             // DialogResult stays unset, so the dialog remains open for another
                             // try.
+                            d.Dispose();
                             return;
                         }
                         if (data.Length < 28)
@@ -107,6 +108,7 @@ namespace TPMSupport
                     }
                 }
             }
+            d.Dispose();
         }
 
         private void Default_Click(object sender, EventArgs e)

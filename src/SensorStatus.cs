@@ -53,7 +53,8 @@ namespace TPMSupport
 			if (selfCheckPassed)
 				g.DrawImage(led,new Rectangle(17,32,12,12),0,12*(2-ledColor),12,12,GraphicsUnit.Pixel);
 			else
-				g.DrawImage(Properties.Resources.sensor_led_error,new Rectangle(15,30,16,16),0,0,16,16,GraphicsUnit.Pixel );
+				using (Bitmap ledError = Properties.Resources.sensor_led_error)
+					g.DrawImage(ledError,new Rectangle(15,30,16,16),0,0,16,16,GraphicsUnit.Pixel );
 
 			// The bar value selects a 14 px row; 4 is the low state and reads y 56.
 			g.DrawImage(batt,new Rectangle(49,8,44,14),0,14*battBar,44,14,GraphicsUnit.Pixel );
@@ -193,6 +194,12 @@ namespace TPMSupport
 				{
 					components.Dispose();
 				}
+				sfont.Dispose();
+				batt.Dispose();
+				signal.Dispose();
+				led.Dispose();
+				typesprite.Dispose();
+				imuImg.Dispose();
 			}
 			base.Dispose( disposing );
 		}

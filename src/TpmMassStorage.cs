@@ -94,10 +94,11 @@ using Base;
                 DialogResult result = MessageBox.Show("There was a problem locating the " + name + " directory for the Trigno Personal Monitor.  Would you like to select it manually?", "TPM Directory Not Found", MessageBoxButtons.YesNo);
                 if (result == DialogResult.No)
                     return null;
-                FolderBrowserDialog folderBrowser = new FolderBrowserDialog();
-                folderBrowser.Description = "Select " + name + " directory";
-                if (folderBrowser.ShowDialog() == DialogResult.OK) {
-                    return new DirectoryInfo(folderBrowser.SelectedPath);
+                using (FolderBrowserDialog folderBrowser = new FolderBrowserDialog()) {
+                    folderBrowser.Description = "Select " + name + " directory";
+                    if (folderBrowser.ShowDialog() == DialogResult.OK) {
+                        return new DirectoryInfo(folderBrowser.SelectedPath);
+                    }
                 }
             }
             return null;
@@ -134,30 +135,31 @@ using Base;
                 return false;
             FileInfo[] files = dataDirectory.GetFiles();
             foreach (FileInfo file in files) {
-                FileStream fs = File.OpenRead(file.FullName);
-                // A file must start with 0xFF followed by a length byte; the protocol name comes
-                // after 5 skipped bytes and takes the rest of that length.
-                if(fs.ReadByte() != 0xFF) //if this isn't the magic X byte, then we aren't reading a supported TPM file, move on
-                {
+                using (FileStream fs = File.OpenRead(file.FullName)) {
+                    // A file must start with 0xFF followed by a length byte; the protocol name comes
+                    // after 5 skipped bytes and takes the rest of that length.
+                    if(fs.ReadByte() != 0xFF) //if this isn't the magic X byte, then we aren't reading a supported TPM file, move on
+                    {
+                        fs.Close();
+                        continue;
+                    }
+                    int firstMetadataLength = fs.ReadByte();
+                    // A length below 5 would give a negative buffer size, so such files are skipped.
+                    if (firstMetadataLength < 5)
+                    {
+                        fs.Close();
+                        continue;
+                    }
+                    byte[] protocolNameBuf = new byte[firstMetadataLength - 5];
+                    for (int i = 0; i < 5; i++) fs.ReadByte();
+                    fs.Read(protocolNameBuf, 0, firstMetadataLength - 5);
+                    string filenameProtocol = Encoding.ASCII.GetString(protocolNameBuf);
+                    // Only the text after the last '/' is compared, and the comparison is exact and
+                    // case-sensitive.
+                    filenameProtocol = filenameProtocol.Substring(filenameProtocol.LastIndexOf('/') + 1);
                     fs.Close();
-                    continue;
+                    if (protocolName.Equals(filenameProtocol)) return true;
                 }
-                int firstMetadataLength = fs.ReadByte();
-                // A length below 5 would give a negative buffer size, so such files are skipped.
-                if (firstMetadataLength < 5)
-                {
-                    fs.Close();
-                    continue;
-                }
-                byte[] protocolNameBuf = new byte[firstMetadataLength - 5];
-                for (int i = 0; i < 5; i++) fs.ReadByte();
-                fs.Read(protocolNameBuf, 0, firstMetadataLength - 5);
-                string filenameProtocol = Encoding.ASCII.GetString(protocolNameBuf);
-                // Only the text after the last '/' is compared, and the comparison is exact and
-                // case-sensitive.
-                filenameProtocol = filenameProtocol.Substring(filenameProtocol.LastIndexOf('/') + 1);
-                fs.Close();
-                if (protocolName.Equals(filenameProtocol)) return true;
             }
             return false;
         }
