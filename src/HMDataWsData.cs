@@ -130,11 +130,11 @@ public class HMDataWsData : HMSensorDataGroup {
       // Fixed layout: 26 big-endian 16-bit EMG samples from byte 8, then 8 bytes that are repacked
       // into three 2-sample channels.
       int sensorNum = GetSensorNum();
-      bool sensorFw = false;
-      // The PEL check applies only when not logging; in logging mode sensorFw stays false and the
+      bool isPEL = false;
+      // The PEL check applies only when not logging; in logging mode isPEL stays false and the
       // samples are decoded.
       if(!logging) 
-        sensorFw = (sensors[sensorNum].sensorFw < 12288 && sensors[sensorNum].sensorFw != 0);
+        isPEL = (sensors[sensorNum].sensorFw < 12288 && sensors[sensorNum].sensorFw != 0);
       lengths.Add(0, 26);
       lengths.Add(1, 2);
       lengths.Add(2, 2);
@@ -149,7 +149,7 @@ public class HMDataWsData : HMSensorDataGroup {
       idx = 8;
       for (int i = 0; i < lengths[0]; i++) 
       {
-            if (!sensorFw && !dropframe)
+            if (!isPEL && !dropframe)
             {
                 ushort adcValue = (ushort)mData[idx];       // get first char
                 adcValue <<= 8;                             // shift to MSB
@@ -167,7 +167,7 @@ public class HMDataWsData : HMSensorDataGroup {
       }
 
       // accelerometer, gyroscope, magnetometer
-      if(!sensorFw && !dropframe) 
+      if(!isPEL && !dropframe) 
       {
          byte[] data = new byte[8];
             data[0] = mData[idx];
@@ -207,35 +207,35 @@ public class HMDataWsData : HMSensorDataGroup {
          // next field sits 20 bits lower and gets the matching smaller shift.
          ulong andMask = 0xFFC0000000000000;
 
-         ushort zack;
-            zack = (ushort)((dataLong & andMask) >> 48);
-            retArr[1][0] = ((int)zack) - 32768;
+         ushort field;
+            field = (ushort)((dataLong & andMask) >> 48);
+            retArr[1][0] = ((int)field) - 32768;
             retArr[1][0] *= 5.035477e-05f;
 
             andMask >>= 20;
-            zack = (ushort)((dataLong & andMask) >> 28);
-            retArr[2][0] = ((int)zack) - 32768;
+            field = (ushort)((dataLong & andMask) >> 28);
+            retArr[2][0] = ((int)field) - 32768;
             retArr[2][0] *= 5.035477e-05f;
 
             andMask >>= 20;
-            zack = (ushort)((dataLong & andMask) >> 8);
-            retArr[3][0] = ((int)zack) - 32768;
+            field = (ushort)((dataLong & andMask) >> 8);
+            retArr[3][0] = ((int)field) - 32768;
             retArr[3][0] *= 5.035477e-05f;
 
             //Second chunk
             andMask = 0x003FF00000000000;
-            zack = (ushort)((dataLong & andMask) >> 38);
-            retArr[1][1] = ((int)zack) - 32768;
+            field = (ushort)((dataLong & andMask) >> 38);
+            retArr[1][1] = ((int)field) - 32768;
             retArr[1][1] *= 5.035477e-05f;
 
             andMask >>= 20;
-            zack = (ushort)((dataLong & andMask) >> 18);
-            retArr[2][1] = ((int)zack) - 32768;
+            field = (ushort)((dataLong & andMask) >> 18);
+            retArr[2][1] = ((int)field) - 32768;
             retArr[2][1] *= 5.035477e-05f;
 
             andMask >>= 20;
-            zack = (ushort)((dataLong & andMask) << 2);
-            retArr[3][1] = ((int)zack) - 32768;
+            field = (ushort)((dataLong & andMask) << 2);
+            retArr[3][1] = ((int)field) - 32768;
             retArr[3][1] *= 5.035477e-05f;
         } 
         else

@@ -104,7 +104,7 @@ namespace TPMSupport
             this.ShowInTaskbar = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "Incompatible Firmware Detected";
-            this.Load += new System.EventHandler(this.PairComplete_Load);
+            this.Load += new System.EventHandler(this.PairOutOfDate_Load);
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();

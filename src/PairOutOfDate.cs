@@ -26,7 +26,7 @@ namespace TPMSupport
         /// <summary>
         /// Runs on Load, so the caller must set type, fw and serial before showing the dialog.
         /// </summary>
-        private void PairComplete_Load(object sender, EventArgs e)
+        private void PairOutOfDate_Load(object sender, EventArgs e)
         {
             string str;
             // Type 14 has no downgrade path, so the downgrade hint and its link are hidden.
@@ -45,11 +45,11 @@ namespace TPMSupport
             this.Status.Text = str;
 
             // Type maps to letters: 0 gives "A", 14 gives "O", 25 gives "Z", 26 gives "AA".
-            string temp;
+            string sensorType;
             if (type < 26) 
-                temp =((char)(type + 'A')).ToString();
+                sensorType =((char)(type + 'A')).ToString();
             else             
-                temp = "A" + ((char)(type + 'A' - 26)).ToString();
+                sensorType = "A" + ((char)(type + 'A' - 26)).ToString();
 
 
             this.pictureBox1.Image = TPMSupport.Properties.Resources.sensor_out_of_range;
@@ -59,10 +59,10 @@ namespace TPMSupport
             if (type >= 14)
                 str = string.Format("SID-{0:0000}\nFirmware {1:x2}-{2:x2}\nType {3}",
                              serial, Int16.Parse((fw >> 8).ToString(), System.Globalization.NumberStyles.HexNumber),
-                             Int16.Parse((fw & 0xFF).ToString(), System.Globalization.NumberStyles.HexNumber), temp);
+                             Int16.Parse((fw & 0xFF).ToString(), System.Globalization.NumberStyles.HexNumber), sensorType);
             else
                 str = string.Format("SID-{0:0000}\nFirmware {1:x2}-{2:x2}\nType {3}",
-                             serial, (fw >> 8), (fw & 0xFF), temp);
+                             serial, (fw >> 8), (fw & 0xFF), sensorType);
 
             this.Info.Text = str;
         }

@@ -28,13 +28,13 @@ namespace TPMSupport
 
         public WSSettingsManager()
         {
-            string tempPath = GetSettingsBasePath() + "TPMSettings.xml";
+            string settingsPath = GetSettingsBasePath() + "TPMSettings.xml";
             byte[] curFreqSet;
 
             // A missing or unreadable file, or bad XML, falls back to default settings.
             try
             {
-                using (StreamReader reader = new StreamReader(new FileStream(tempPath.ToString(), FileMode.Open, FileAccess.Read)))
+                using (StreamReader reader = new StreamReader(new FileStream(settingsPath.ToString(), FileMode.Open, FileAccess.Read)))
                 {
                     XmlSerializer serializer = new XmlSerializer(typeof(WSSettings));
                     Settings = (WSSettings)serializer.Deserialize(reader);
@@ -100,7 +100,7 @@ namespace TPMSupport
         public void SaveSettings(bool persist)
         {
             byte[] frequency = new byte[TPM.EMG_PER_SENSOR];
-            string temp, tempPath;
+            string serialNumber, settingsPath;
 
             // Store simulated data mode.
 
@@ -131,11 +131,11 @@ namespace TPMSupport
             // serial
 
             Settings.SerialAddress = new byte[6];
-            temp = tpm.GetSerialNumber();
+            serialNumber = tpm.GetSerialNumber();
             // Text from index 6 is parsed as hex, and its low three bytes are stored high byte
             // first. For example, "A1B2C3" gives [0]=0xA1, [1]=0xB2, [2]=0xC3. Bytes 3 to 5 stay
             // 0.
-            uint lower = Convert.ToUInt32(temp.Substring(6), 16);
+            uint lower = Convert.ToUInt32(serialNumber.Substring(6), 16);
             Settings.SerialAddress[2] = (byte)(lower & 0xFF);
             lower >>= 8;
             Settings.SerialAddress[1] = (byte)(lower & 0xFF);
@@ -146,12 +146,12 @@ namespace TPMSupport
             
             // Write settings file.
 
-            tempPath = GetSettingsBasePath() + "TPMSettings.xml";
+            settingsPath = GetSettingsBasePath() + "TPMSettings.xml";
 
             if (persist)
             {
                 // FileMode.Create truncates any existing file.
-                StreamWriter streamw = new StreamWriter(new FileStream(tempPath, FileMode.Create, FileAccess.Write));
+                StreamWriter streamw = new StreamWriter(new FileStream(settingsPath, FileMode.Create, FileAccess.Write));
                 XmlSerializer serializer = new XmlSerializer(typeof(WSSettings));
                 serializer.Serialize(streamw, Settings);
                 streamw.Close();
