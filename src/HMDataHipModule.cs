@@ -22,17 +22,17 @@ public class HMDataHipModule : HMSensorDataGroup {
    public void GetTPMData(out byte internalBatteryCapacity, out byte externalBatteryCapacity, out byte batteryChargingStatus,
       out byte powerSource) {
       // Each value is one raw byte; it is not scaled here.
-      internalBatteryCapacity = (byte)mData[2];
-      externalBatteryCapacity = (byte)mData[3];
-      batteryChargingStatus = (byte)mData[4];
-      powerSource = (byte)mData[5];
+      internalBatteryCapacity = mData[2];
+      externalBatteryCapacity = mData[3];
+      batteryChargingStatus = mData[4];
+      powerSource = mData[5];
    }
 
    public override string GetDataDescriptor() {
-      int intBattCap = (int)mData[2];
-      int extBattCap = (int)mData[3];
-      int battStatus = (int)mData[4];
-      int powerSource = (int)mData[5];
+      int intBattCap = mData[2];
+      int extBattCap = mData[3];
+      int battStatus = mData[4];
+      int powerSource = mData[5];
       StringBuilder sb = new StringBuilder();
       sb.AppendFormat("IntBattCap={0}, ExtBattCap={1}, ChargeStatus={2}, PwrSource={3}",
          intBattCap, extBattCap, battStatus, powerSource);

@@ -14,10 +14,9 @@ namespace TPMSupport {
    public int[] GetData() {
       int[] vals = new int[16 * 8];
       for (int byteNum = 0; byteNum < 16; byteNum++) {
-         ushort sensorVal = 0;
-         sensorVal = (ushort)mData[2 + byteNum * 2];
+         ushort sensorVal = mData[2 + byteNum * 2];
          sensorVal <<= 8;
-         sensorVal += (ushort)mData[3 + byteNum * 2];
+         sensorVal += mData[3 + byteNum * 2];
          // each 2 bytes represent an 8-sensor bitmask
          for (byte i = 0; i < 8; i++) {
             int x = 0;
@@ -34,12 +33,11 @@ namespace TPMSupport {
    /// </summary>
    /// <param name="sensor">The number of the sensor between 1 and 15</param>
    public bool GotFrame(int sensor) {
-      ushort sensorVal = 0;
       // Words are indexed from zero, so sensor n reads bytes 2 + 2n and 3 + 2n; n must be 15 or
       // less.
-      sensorVal = (ushort)mData[2 + sensor * 2];
+      ushort sensorVal = mData[2 + sensor * 2];
       sensorVal <<= 8;
-      sensorVal += (ushort)mData[3 + sensor * 2];
+      sensorVal += mData[3 + sensor * 2];
       bool gotLower = false;
       bool gotUpper = false;
       // Only the low 8 bits are checked: true needs at least one even and one odd bit set among
@@ -55,10 +53,9 @@ namespace TPMSupport {
       string s = "";
       for (int byteNum = 0; byteNum < 16; byteNum++) {
          s += "#" + (byteNum + 1) + ":";
-         ushort sensorVal = 0;
-         sensorVal = (ushort)mData[2 + byteNum * 2];
+         ushort sensorVal = mData[2 + byteNum * 2];
          sensorVal <<= 8;
-         sensorVal += (ushort)mData[3 + byteNum * 2];
+         sensorVal += mData[3 + byteNum * 2];
          // each 2 bytes represent an 8-sensor bitmask
          for (byte i=8; i > 0; i--) {
             int x = 0;

@@ -13,14 +13,14 @@ namespace TPMSupport {
    public int GetTimeOffset() {
       // bytes 4, 5 -- element #4 in mData
       uint offset = (uint)(mData[2] << 8);
-      offset += (uint)mData[3];
+      offset += mData[3];
       return (int)offset;
    }
 
    public override string GetDataDescriptor() {
-      uint offset = (uint)mData[2];
+      uint offset = mData[2];
       offset <<= 8;
-      offset += (uint)mData[3];
+      offset += mData[3];
       // The text gives the value in microseconds.
       return offset.ToString() + " microseconds";
    }

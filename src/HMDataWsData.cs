@@ -89,19 +89,19 @@ public class HMDataWsData : HMSensorDataGroup {
                 {
                     if (ch == 0) //If EMG ch
                     {
-                        ushort adcValue = (ushort)mData[idx]; // get first char
+                        ushort adcValue = mData[idx]; // get first char
                         adcValue <<= 8;                       // shift to MSB
-                        adcValue += (ushort)mData[idx + 1];   // add next char to LSB
+                        adcValue += mData[idx + 1];   // add next char to LSB
                         // A big-endian unsigned sample has 32768 subtracted so that mid-scale
                         // reads as zero, then the sensor's own offset and gain are applied.
-                        retArr[ch][frame] = (((float)adcValue) - 32768);          // offset so 0V is 0
+                        retArr[ch][frame] = (adcValue - 32768);          // offset so 0V is 0
                         retArr[ch][frame] -= sensors[sensorNum].offset[0];
                         retArr[ch][frame] /= sensors[sensorNum].gain[0];            // adjust by gain
                         idx += 2;
                     }
                     else //IMU channel
                     {
-                        ushort adcValue = (ushort)mData[idx];          // get first char
+                        ushort adcValue = mData[idx];          // get first char
                         // One-byte IMU samples are shifted up 8 bits to match the 16-bit scale,
                         // and the offset is shifted the same way; for example byte 0x90 gives
                         // 36864 - 32768 = 4096 before offset and gain.
@@ -151,10 +151,10 @@ public class HMDataWsData : HMSensorDataGroup {
       {
             if (!isPEL && !dropframe)
             {
-                ushort adcValue = (ushort)mData[idx];       // get first char
+                ushort adcValue = mData[idx];       // get first char
                 adcValue <<= 8;                             // shift to MSB
-                adcValue += (ushort)mData[idx + 1];         // add next char to LSB
-                retArr[0][i] = (((float)adcValue) - 32768);  // offset so 0V is 0
+                adcValue += mData[idx + 1];         // add next char to LSB
+                retArr[0][i] = (adcValue - 32768);  // offset so 0V is 0
                 // Unlike GetData, this applies a fixed scale factor rather than the sensor's
                 // calibration, so (65535 - 32768) * 5.035477e-05 is about 1.65.
                 retArr[0][i] *= 5.035477e-05f;     // adjust by gain
@@ -209,33 +209,33 @@ public class HMDataWsData : HMSensorDataGroup {
 
          ushort field;
             field = (ushort)((dataLong & andMask) >> 48);
-            retArr[1][0] = ((int)field) - 32768;
+            retArr[1][0] = field - 32768;
             retArr[1][0] *= 5.035477e-05f;
 
             andMask >>= 20;
             field = (ushort)((dataLong & andMask) >> 28);
-            retArr[2][0] = ((int)field) - 32768;
+            retArr[2][0] = field - 32768;
             retArr[2][0] *= 5.035477e-05f;
 
             andMask >>= 20;
             field = (ushort)((dataLong & andMask) >> 8);
-            retArr[3][0] = ((int)field) - 32768;
+            retArr[3][0] = field - 32768;
             retArr[3][0] *= 5.035477e-05f;
 
             //Second chunk
             andMask = 0x003FF00000000000;
             field = (ushort)((dataLong & andMask) >> 38);
-            retArr[1][1] = ((int)field) - 32768;
+            retArr[1][1] = field - 32768;
             retArr[1][1] *= 5.035477e-05f;
 
             andMask >>= 20;
             field = (ushort)((dataLong & andMask) >> 18);
-            retArr[2][1] = ((int)field) - 32768;
+            retArr[2][1] = field - 32768;
             retArr[2][1] *= 5.035477e-05f;
 
             andMask >>= 20;
             field = (ushort)((dataLong & andMask) << 2);
-            retArr[3][1] = ((int)field) - 32768;
+            retArr[3][1] = field - 32768;
             retArr[3][1] *= 5.035477e-05f;
         } 
         else
@@ -280,10 +280,10 @@ public class HMDataWsData : HMSensorDataGroup {
             // returns after EMG with the motion channels left at 0.
             if (!dropframe && isIMU)
             {
-                ushort adcValue = (ushort)mData[idx];       // get first char
+                ushort adcValue = mData[idx];       // get first char
                 adcValue <<= 8;                             // shift to MSB
-                adcValue += (ushort)mData[idx + 1];         // add next char to LSB
-                retArr[0][i] = (((float)adcValue) - 32768);  // offset so 0V is 0
+                adcValue += mData[idx + 1];         // add next char to LSB
+                retArr[0][i] = (adcValue - 32768);  // offset so 0V is 0
                 retArr[0][i] *= 5.035477e-05f;     // adjust by gain
             }
             else
@@ -302,9 +302,9 @@ public class HMDataWsData : HMSensorDataGroup {
             {
                 // Motion samples are signed big-endian 16-bit values, scaled only by the gain for
                 // their channel.
-                short adcValue = (short)mData[idx];       // get first char
+                short adcValue = mData[idx];       // get first char
                 adcValue <<= 8;                             // shift to MSB
-                adcValue += (short)mData[idx + 1];         // add next char to LSB
+                adcValue += mData[idx + 1];         // add next char to LSB
                 retArr[i][0] = adcValue;
                 retArr[i][0] /= sensors[sensorNum].gain[i];     // adjust by gain
             }
@@ -319,9 +319,9 @@ public class HMDataWsData : HMSensorDataGroup {
       {
             if (!dropframe)
             {
-                short adcValue = (short)mData[idx];       // get first char
+                short adcValue = mData[idx];       // get first char
                 adcValue <<= 8;                             // shift to MSB
-                adcValue += (short)mData[idx + 1];         // add next char to LSB
+                adcValue += mData[idx + 1];         // add next char to LSB
                 retArr[i][0] = adcValue;
                 retArr[i][0] /= sensors[sensorNum].gain[i];     // adjust by gain
             }
@@ -338,9 +338,9 @@ public class HMDataWsData : HMSensorDataGroup {
       {
             if (!dropframe)
             {
-                short adcValue = (short)mData[idx];       // get first char
+                short adcValue = mData[idx];       // get first char
                 adcValue <<= 8;                             // shift to MSB
-                adcValue += (short)mData[idx + 1];         // add next char to LSB
+                adcValue += mData[idx + 1];         // add next char to LSB
                 retArr[i][1] = adcValue;
                 retArr[i][1] /= sensors[sensorNum].gain[i];     // adjust by gain
             }
@@ -355,9 +355,9 @@ public class HMDataWsData : HMSensorDataGroup {
       {
             if (!dropframe)
             {
-                short adcValue = (short)mData[idx];       // get first char
+                short adcValue = mData[idx];       // get first char
                 adcValue <<= 8;                             // shift to MSB
-                adcValue += (short)mData[idx + 1];         // add next char to LSB
+                adcValue += mData[idx + 1];         // add next char to LSB
                 retArr[i][1] = adcValue;
                 retArr[i][1] /= sensors[sensorNum].gain[i];     // adjust by gain
             }
@@ -371,15 +371,14 @@ public class HMDataWsData : HMSensorDataGroup {
       // One byte is skipped before the orientation block.
       idx++;
 
-      int theLocalIdx = idx;
       // Orientation bytes come in pairs with one byte skipped between pairs, and are regrouped so
       // each axis pair in orientationData starts at an even index.
-      byte xLower = mData[theLocalIdx]; theLocalIdx++;
-      byte xUpper = mData[theLocalIdx]; theLocalIdx++; theLocalIdx++;
-      byte yLower = mData[theLocalIdx]; theLocalIdx++;
-      byte yUpper = mData[theLocalIdx]; theLocalIdx++; theLocalIdx++;
-      byte zLower = mData[theLocalIdx]; theLocalIdx++;
-      byte zUpper = mData[theLocalIdx]; theLocalIdx++;
+      byte xLower = mData[idx]; idx++;
+      byte xUpper = mData[idx]; idx++; idx++;
+      byte yLower = mData[idx]; idx++;
+      byte yUpper = mData[idx]; idx++; idx++;
+      byte zLower = mData[idx]; idx++;
+      byte zUpper = mData[idx]; idx++;
 
       byte[] orientationData = new byte[6];
       orientationData[0] = xLower;
@@ -394,9 +393,9 @@ public class HMDataWsData : HMSensorDataGroup {
       {
             if (!dropframe)
             {
-                short adcValue = (short)orientationData[orientInt];       // get first char
+                short adcValue = orientationData[orientInt];       // get first char
                 adcValue <<= 8;                             // shift to MSB
-                adcValue += (short)orientationData[orientInt + 1];         // add next char to LSB
+                adcValue += orientationData[orientInt + 1];         // add next char to LSB
                 retArr[i][0] = adcValue;
                 retArr[i][0] /= sensors[sensorNum].gain[i];     // adjust by gain
             }
@@ -516,30 +515,30 @@ public class HMDataWsData : HMSensorDataGroup {
 
 
    public int GetSensorNum() {
-      return (int)mData[2];
+      return mData[2];
    }
 
    public byte GetSensorType() {
-      return (byte)mData[3];
+      return mData[3];
    }
 
    public byte GetSensorBattery() {
-      return (byte)mData[4];
+      return mData[4];
    }
 
    public byte GetSensorSignal() {
-      return (byte)mData[5];
+      return mData[5];
    }
    public byte GetSensorDIO() {
-      return (byte)mData[6];
+      return mData[6];
    }
 
    public override string GetDataDescriptor() {
-      int sensorNum = (int)mData[2];
-      int sensorType = (int)mData[3];
-      int sensorBatt = (int)mData[4];
-      int sensorSig = (int)mData[5];
-      int sensorDIO = (int)mData[6];
+      int sensorNum = mData[2];
+      int sensorType = mData[3];
+      int sensorBatt = mData[4];
+      int sensorSig = mData[5];
+      int sensorDIO = mData[6];
       StringBuilder sb = new StringBuilder();
       sb.AppendFormat("#{0}, type={1}, batt={2}, signal={3}, DIO={4}",
          sensorNum, sensorType, sensorBatt, sensorSig, sensorDIO);

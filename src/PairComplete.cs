@@ -149,7 +149,7 @@ namespace TPMSupport
 
             // Serial 42 with firmware 0x0102 shows "SID-0042" and "Firmware 01-02", the high byte
             // first.
-            status = string.Format("SID-{0:0000}\nFirmware {1:x2}-{2:x2}\nType {3}", si.Serial, (byte)(si.Firmware >> 8), (byte)(si.Firmware & 0xff),
+            status = string.Format("SID-{0:0000}\nFirmware {1:x2}-{2:x2}\nType {3}", si.Serial, si.Firmware >> 8, si.Firmware & 0xff,
                 sensorType);
 
             Info.Text = status;

@@ -85,7 +85,7 @@ namespace TPMSupport
                 return;
 
             Sensor s;
-            float signal, sig1, batterylevel;
+            float signal, batterylevel;
             bool testpassed;
 
             // Get the status of all 16 inputs
@@ -93,8 +93,7 @@ namespace TPMSupport
             {
                 tpm.GetStatus(i, out s);
 
-                signal = 0;
-                sig1 = s.signal.Value;
+                signal = s.signal.Value;
                 batterylevel = s.batteryVoltage;
                 testpassed = s.selfTestPassed;
 
@@ -107,7 +106,7 @@ namespace TPMSupport
                 // normal display.
                 if (pairedSensor == null || pairedSensor.Serial != tpm.GetSensorId(i))
                 {
-                    if (sig1 > 70)
+                    if (signal > 70)
                     {
                         matching = true;
                         sensor[i].LedColor = 2;
@@ -125,19 +124,19 @@ namespace TPMSupport
                 {
                     // A higher signal value gives a lower bar index, and the limits are strict: 92
                     // gives 1, 90 gives 2, 70 gives 4.
-                    if (sig1 > 95)
+                    if (signal > 95)
                         sensor[i].SignalBar = 0;
-                    else if (sig1 > 90)
+                    else if (signal > 90)
                         sensor[i].SignalBar = 1;
-                    else if (sig1 > 80)
+                    else if (signal > 80)
                         sensor[i].SignalBar = 2;
-                    else if (sig1 > 70)
+                    else if (signal > 70)
                         sensor[i].SignalBar = 3;
                     else
                         sensor[i].SignalBar = 4;
 
                     // Uses the same 70 limit as the mismatch test and bar 4.
-                    if (sig1 <= 70)
+                    if (signal <= 70)
                         sensor[i].LedColor = 1;
                     else
                         sensor[i].LedColor = 0;

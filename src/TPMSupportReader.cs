@@ -82,7 +82,7 @@ namespace TPMSupport
 
         private void ParseCompletedSensorFramesWorker()
         {
-            var sequence = (UInt64)0;
+            UInt64 sequence = 0;
             while(true)
             {
                 this.mSensorFramesPendingProcessing.WaitOne();
@@ -248,14 +248,14 @@ namespace TPMSupport
             this.Reports.Sort((a, b) => a.GetReportSequence().CompareTo(b.GetReportSequence()));
 
             var data = new Byte[this.frameBytes];
-            var dstIdx = (0);
+            var dstIdx = 0;
 
             foreach (HMReportSensorData sensorData in this.Reports)
             {
                 // Copies each payload after its 4-byte header, stopping at frameBytes. For
                 // example, with frameBytes 100 and two 60-byte payloads, 60 and then 40 bytes are
                 // copied.
-                var copyBytes = (Int32)Math.Max(0, Math.Min(sensorData.Data.Length - 4, this.frameBytes - dstIdx));
+                var copyBytes = Math.Max(0, Math.Min(sensorData.Data.Length - 4, this.frameBytes - dstIdx));
 
                 //NOTE: first 4 bytes are always header, value of 4 rather than sensorData.GetReportBytes because of report sequence
 
@@ -660,7 +660,7 @@ namespace TPMSupport
             // Character i shows bit i, so the least significant bit comes first. For example,
             // flags 0x0001 give "Y" followed by fifteen "N".
             for (byte chnl = 0; chnl < 16; chnl++)
-                str += ((TPMUtilities.IsBitSet((byte)chnl, wsFlags)) ? "Y" : "N");
+                str += ((TPMUtilities.IsBitSet(chnl, wsFlags)) ? "Y" : "N");
 
             return (str);
         }

@@ -34,7 +34,7 @@ namespace TPMSupport
             // A missing or unreadable file, or bad XML, falls back to default settings.
             try
             {
-                using (StreamReader reader = new StreamReader(new FileStream(settingsPath.ToString(), FileMode.Open, FileAccess.Read)))
+                using (StreamReader reader = new StreamReader(new FileStream(settingsPath, FileMode.Open, FileAccess.Read)))
                 {
                     XmlSerializer serializer = new XmlSerializer(typeof(WSSettings));
                     Settings = (WSSettings)serializer.Deserialize(reader);
