@@ -28,7 +28,7 @@ namespace TPMSupport
         private SensorConnectControl sensorConnectControl15;
         private SensorConnectControl sensorConnectControl16;
         private System.Windows.Forms.Timer timer1;
-        private SensorConnectControl[] scc = new SensorConnectControl[16];
+        private SensorConnectControl[] scc = new SensorConnectControl[TPM.SENSORS_PER_PAN];
         private IContainer components = null;
 
         protected override void Dispose(bool disposing)

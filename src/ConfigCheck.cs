@@ -14,7 +14,7 @@ namespace TPMSupport
         public ConfigCheck(TPM tpm)
         {
             this.tpm = tpm;
-            scc = new SensorConnectControl[16];
+            scc = new SensorConnectControl[TPM.SENSORS_PER_PAN];
             this.InitializeComponent();
             this.scc[0] = this.sensorConnectControl1;
             this.scc[1] = this.sensorConnectControl2;
@@ -41,7 +41,7 @@ namespace TPMSupport
         public bool AllSensorsPresent()
         {
             bool sensorsPresent = true;
-            for (int i = 0; i < 16; i++)
+            for (int i = 0; i < TPM.SENSORS_PER_PAN; i++)
             {
                 // Four mask entries per sensor: sensor i uses entries 4i to 4i+3. An 8-entry mask
                 // covers sensors 0 and 1, and the rest show Off.

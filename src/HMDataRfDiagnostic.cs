@@ -12,8 +12,8 @@ namespace TPMSupport {
    /// to 2 for each of 8 entries, so the result holds 128 values.
    /// </summary>
    public int[] GetData() {
-      int[] vals = new int[16 * 8];
-      for (int byteNum = 0; byteNum < 16; byteNum++) {
+      int[] vals = new int[TPM.SENSORS_PER_PAN * 8];
+      for (int byteNum = 0; byteNum < TPM.SENSORS_PER_PAN; byteNum++) {
          ushort sensorVal = mData[2 + byteNum * 2];
          sensorVal <<= 8;
          sensorVal += mData[3 + byteNum * 2];
@@ -51,7 +51,7 @@ namespace TPMSupport {
 
    public override string GetDataDescriptor() {
       string s = "";
-      for (int byteNum = 0; byteNum < 16; byteNum++) {
+      for (int byteNum = 0; byteNum < TPM.SENSORS_PER_PAN; byteNum++) {
          s += "#" + (byteNum + 1) + ":";
          ushort sensorVal = mData[2 + byteNum * 2];
          sensorVal <<= 8;

@@ -470,12 +470,12 @@ public class HMDataWsData : HMSensorDataGroup {
         {
             // The index is sensorNumber plus 16 times baseOffset; GetData always passes 0 for
             // baseOffset.
-            sensors[sensorNumber + 16 * baseOffset].selfTestPassed = false;
+            sensors[sensorNumber + TPM.SENSORS_PER_PAN * baseOffset].selfTestPassed = false;
             return false;
         } 
         else 
         {
-            sensors[sensorNumber + 16 * baseOffset].selfTestPassed = true;
+            sensors[sensorNumber + TPM.SENSORS_PER_PAN * baseOffset].selfTestPassed = true;
             return true;
         }
     }

@@ -92,7 +92,7 @@ namespace TPMSupport
                         if (data.Length < 28)
                             throw new Exception();
 
-                        for (int i = 0; i < 4; i++)
+                        for (int i = 0; i < TPM.EMG_PER_SENSOR; i++)
                         {
                             si.Gain[i] = br.ReadSingle();
                             si.Offset[i] = br.ReadInt16();

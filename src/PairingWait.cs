@@ -14,7 +14,7 @@ namespace TPMSupport
 
         public ushort fw = 0;
 
-        public byte sensorType = 31;
+        public byte sensorType = (byte)TPMBaseTypes.ETpmType.TPM_NONE;
 
         public int number = -1;
 

@@ -55,26 +55,26 @@ namespace TPMSupport
 
             // The led sprite stacks 12-pixel rows: row 0 is connected, row 1 is bad firmware, row
             // 2 is unconnected. The text starts at x 20 to clear the LED at 4 to 16.
-            if (displayState == 0)
+            if (displayState == States.Off)
             {
                 //Draw inactive label
                 g.DrawString("Sensor " + sensor, SystemFonts.MessageBoxFont, SystemBrushes.ControlDark, 20, 4);
             }
-            else if (displayState == 1)
+            else if (displayState == States.NoSensor)
             {
                 //Draw unconnected sensor
                 using (Bitmap led = TPMSupport.Properties.Resources.led)
                     g.DrawImage(led, new Rectangle(4, 4, 12, 12), 0, (2 * 12), 12, 12, GraphicsUnit.Pixel);
                 g.DrawString("Sensor " + sensor, SystemFonts.MessageBoxFont, Brushes.Black, 20, 4);
             }
-            else if (displayState == 2)
+            else if (displayState == States.OutOfRange)
             {
                 //Draw unconnected bad firmware
                 using (Bitmap led = TPMSupport.Properties.Resources.led)
                     g.DrawImage(led, new Rectangle(4, 4, 12, 12), 0, (1 * 12), 12, 12, GraphicsUnit.Pixel);
                 g.DrawString("Sensor " + sensor, SystemFonts.MessageBoxFont, Brushes.Black, 20, 4);
             }
-            else if(displayState == 3)
+            else if(displayState == States.Connected)
             {
                 //Draw connected
                 using (Bitmap led = TPMSupport.Properties.Resources.led)

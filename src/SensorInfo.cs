@@ -19,7 +19,7 @@ namespace TPMSupport
         /// </summary>
         public SensorInfo()
         {
-            Type        = 0x1F;
+            Type        = (byte)TPMBaseTypes.ETpmType.TPM_NONE;
             Serial      = 0;
             Firmware    = 0;
             for(int i = 0; i < TPM.EMG_PER_SENSOR; i++ )

@@ -133,7 +133,7 @@ namespace TPMSupport
                 si.Type = (byte)objs[0];
                 si.Serial = (UInt32)objs[1];
                 si.Firmware = (UInt16)objs[2];
-                for (int j = 0; j < 4; j++)
+                for (int j = 0; j < TPM.EMG_PER_SENSOR; j++)
                 {
                     // Column layout is Type, Serial, Firmware, then a Gain/Offset pair for each
                     // channel, so channel j's gain is at 3+2j and its offset at 4+2j (for example,

@@ -36,7 +36,7 @@ namespace TPMSupport
 
 			// Counting down while inserting at index 0 leaves "Pair sensor 1" through 16 in order,
 			// above Turn Off and Show.
-			for (int i = 16; i > 0; i--)
+			for (int i = TPM.SENSORS_PER_PAN; i > 0; i--)
 			{
 				ToolStripMenuItem tsmi = new ToolStripMenuItem("Pair sensor " + i + "...");
 				tsmi.Tag = i;

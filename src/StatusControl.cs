@@ -89,7 +89,7 @@ namespace TPMSupport
             bool testpassed;
 
             // Get the status of all 16 inputs
-            for (int i = 0; i < 16; i++)
+            for (int i = 0; i < nSensors; i++)
             {
                 tpm.GetStatus(i, out s);
 
@@ -423,7 +423,7 @@ namespace TPMSupport
                     }
                     else   // use defaults
                     {
-                        for (int i = 0; i < 4; i++)
+                        for (int i = 0; i < TPM.EMG_PER_SENSOR; i++)
                         {
                             sensorInfo.Gain[i] = 1.0f;
                             sensorInfo.Offset[i] = 0;

@@ -219,7 +219,7 @@ namespace TPMSupport
                 var repType = report.GetReportType();
                 switch (repType)
                 {
-                    case 1:
+                    case (byte)EReportDataType.REPORT_DATATYPE_START_FRAME:
                         UInt16 frameSize;
                         // If the size cannot be parsed, frameSize is 0, so the frame counts as
                         // complete at once.
@@ -659,7 +659,7 @@ namespace TPMSupport
             string str = "Sensor data exists: ";
             // Character i shows bit i, so the least significant bit comes first. For example,
             // flags 0x0001 give "Y" followed by fifteen "N".
-            for (byte chnl = 0; chnl < 16; chnl++)
+            for (byte chnl = 0; chnl < TPM.SENSORS_PER_PAN; chnl++)
                 str += ((TPMUtilities.IsBitSet(chnl, wsFlags)) ? "Y" : "N");
 
             return (str);
